@@ -75,7 +75,7 @@ namespace EscPOSPrinter.EPSONTMPrinter
 			{
 				this.sSerialPort.Close();
 			}
-			bool result = default(bool);
+			bool result = true;
 			return result;
 		}
 
