@@ -1,11 +1,12 @@
 using System;
 using System.Net.Sockets;
+using System.Text;
 using Microsoft.VisualBasic.CompilerServices;
 namespace EscPOSPrinter.EPSONTMPrinter
 {
 	/// <summary>
-	/// Wraps a TcpClient to a network printer; the client is created once here, so a closed
-	/// instance cannot be reconnected.
+	/// Wraps a TcpClient to a network printer; InitSocket creates a fresh client, so a closed
+	/// instance can connect again.
 	/// </summary>
 	public class cEthComm
 	{
@@ -23,6 +24,7 @@ namespace EscPOSPrinter.EPSONTMPrinter
 			{
 				// Port 9100 is fixed; any connect failure returns false with the exception text in
 				// sMessage_.
+				this.clientSocket = new TcpClient();
 				this.clientSocket.Connect(sIPAddress_, 9100);
 			}
 			catch (Exception exception)
@@ -59,7 +61,24 @@ namespace EscPOSPrinter.EPSONTMPrinter
 
 		public bool SendCommand(string sCommand_, ref string sMessage_)
 		{
-			bool result = default(bool);
+			bool result;
+			try
+			{
+				this.serverStream = this.clientSocket.GetStream();
+				byte[] bCommand = Encoding.ASCII.GetBytes(sCommand_);
+				this.serverStream.Write(bCommand, 0, bCommand.Length);
+				this.serverStream.Flush();
+			}
+			catch (Exception exception)
+			{
+				ProjectData.SetProjectError(exception);
+				Exception ex = exception;
+				sMessage_ = ex.Message;
+				result = false;
+				ProjectData.ClearProjectError();
+				return result;
+			}
+			result = true;
 			return result;
 		}
 	}
