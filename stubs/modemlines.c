@@ -1,6 +1,5 @@
-/* Stand-in for a serial line's modem-control signals (DTR, RTS, ...), loaded with LD_PRELOAD.
-   A pseudo-terminal that plays the serial printer has no such lines, so where the real ioctl
-   fails with ENOTTY for TIOCMGET, TIOCMSET, TIOCMBIS or TIOCMBIC, the bits are kept here. */
+/* Stand-in for a serial line's modem-control signals, loaded with LD_PRELOAD: where a
+   pseudo-terminal refuses TIOCMGET/SET/BIS/BIC (ENOTTY), the bits are kept here. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>
@@ -17,7 +16,7 @@ int ioctl(int fd, unsigned long request, ...)
 	int *arg = va_arg(args, int *);
 	va_end(args);
 	if (!real)
-		real = (int (*)(int, unsigned long, void *))dlsym(RTLD_NEXT, "ioctl");
+		real = dlsym(RTLD_NEXT, "ioctl");
 	int result = real(fd, request, arg);
 	if (result == 0 || errno != ENOTTY)
 		return result;

@@ -3,7 +3,6 @@ using System.Net.Sockets;
 using EscPOSPrinter.EPSONTMPrinter;
 using Xunit;
 
-// The only test class that binds port 9100.
 public class cEthCommTests
 {
 	[Fact]

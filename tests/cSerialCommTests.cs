@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using EscPOSPrinter.EPSONTMPrinter;
@@ -10,9 +9,9 @@ public class cSerialCommTests
 	[DllImport("libc")] static extern int posix_openpt(int iFlags_);
 	[DllImport("libc")] static extern int grantpt(int iFd_);
 	[DllImport("libc")] static extern int unlockpt(int iFd_);
-	[DllImport("libc")] static extern IntPtr ptsname(int iFd_);
+	[DllImport("libc")] static extern nint ptsname(int iFd_);
 
-	// A pseudo-terminal: the returned stream plays the printer, sPath_ is the port.
+	// The returned stream plays the printer at sPath_.
 	static FileStream OpenPrinter(out string sPath_)
 	{
 		int fd = posix_openpt(0x102);
