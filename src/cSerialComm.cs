@@ -39,7 +39,6 @@ namespace EscPOSPrinter.EPSONTMPrinter
 			catch (Exception exception)
 			{
 				ProjectData.SetProjectError(exception);
-				Exception ex = exception;
 				ProjectData.ClearProjectError();
 			}
 			this.sSerialPort.PortName = sComPort_;
@@ -59,8 +58,8 @@ namespace EscPOSPrinter.EPSONTMPrinter
 			catch (Exception openException)
 			{
 				ProjectData.SetProjectError(openException);
-				Exception ex2 = openException;
-				sMessage_ = ex2.Message;
+				Exception ex = openException;
+				sMessage_ = ex.Message;
 				result = false;
 				ProjectData.ClearProjectError();
 				return result;
@@ -103,7 +102,6 @@ namespace EscPOSPrinter.EPSONTMPrinter
 			catch (Exception exception)
 			{
 				ProjectData.SetProjectError(exception);
-				Exception ex = exception;
 				sMessage_ = "No response from printer";
 				result = false;
 				ProjectData.ClearProjectError();
