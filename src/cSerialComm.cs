@@ -74,8 +74,7 @@ namespace EscPOSPrinter.EPSONTMPrinter
 			{
 				this.sSerialPort.Close();
 			}
-			bool result = true;
-			return result;
+			return true;
 		}
 
 		public bool SendCommand(string sCommand_, ref string sMessage_)
