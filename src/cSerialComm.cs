@@ -88,7 +88,7 @@ namespace EscPOSPrinter.EPSONTMPrinter
 			return true;
 		}
 
-		public bool ReadOutBuffer(ref byte sCommand_, ref string sMessage_)
+		public bool ReadOutBuffer(ref byte bResponse_, ref string sMessage_)
 		{
 			this.sSerialPort.ReadTimeout = 1000;
 			bool result;
@@ -96,7 +96,7 @@ namespace EscPOSPrinter.EPSONTMPrinter
 			{
 				// ReadByte returns 0 to 255 here, so the checked cast cannot overflow; a timeout
 				// lands in the catch.
-				sCommand_ = checked((byte)this.sSerialPort.ReadByte());
+				bResponse_ = checked((byte)this.sSerialPort.ReadByte());
 			}
 			catch (Exception exception)
 			{
